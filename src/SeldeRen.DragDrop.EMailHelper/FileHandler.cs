@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using orgAnice.Interop.DbServer;
-using SeldeRen.DragDrop.EMailHelper.Dialogs;
 
 namespace SeldeRen.DragDrop.EMailHelper
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using SeldeRen.DragDrop.EMailHelper.Dialogs;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.IO;

@@ -8,7 +8,6 @@ using System.Windows;
 using SeldeRen.DragDrop.EMailHelper.Models;
 using Limilabs.Mail;
 using Limilabs.Mail.Headers;
-using Server;
 
 namespace SeldeRen.DragDrop.EMailHelper
 {

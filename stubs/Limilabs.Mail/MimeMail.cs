@@ -1,0 +1,58 @@
+// Stand-in for Limilabs' Mail.dll (no registry serves it): an IMail over a MimeKit message.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Limilabs.Mail.Headers;
+using MimeKit;
+
+namespace Limilabs.Mail
+{
+    /// <summary>
+    /// An <see cref="IMail"/> that reads a parsed MimeKit message.
+    /// </summary>
+    internal class MimeMail : IMail
+    {
+        private readonly MimeMessage _message;
+
+        public MimeMail(MimeMessage message)
+        {
+            _message = message;
+        }
+
+        public MailBox Sender
+        {
+            get
+            {
+                MailboxAddress sender = _message.Sender ?? _message.From.Mailboxes.FirstOrDefault();
+                return sender == null ? null : new MailBox(sender.Name, sender.Address);
+            }
+        }
+
+        public string Subject
+        {
+            get { return _message.Subject; }
+        }
+
+        public DateTime? Date
+        {
+            get { return _message.Headers.Contains(HeaderId.Date) ? _message.Date.LocalDateTime : (DateTime?)null; }
+        }
+
+        public IList<MailAddress> To
+        {
+            get { return _message.To.Select(ToMailAddress).ToList(); }
+        }
+
+        public string GetBodyAsText()
+        {
+            return _message.TextBody ?? string.Empty;
+        }
+
+        private static MailAddress ToMailAddress(InternetAddress address)
+        {
+            GroupAddress group = address as GroupAddress;
+            IEnumerable<MailboxAddress> mailboxes = group != null ? group.Members.Mailboxes : new[] { (MailboxAddress)address };
+            return new MailAddress(address.Name, mailboxes.Select(m => new MailBox(m.Name, m.Address)).ToList());
+        }
+    }
+}
