@@ -24,7 +24,7 @@ namespace orgAnice
 
         public ParserRequest CreateRequest(string Expression, OrgDbCreateRequestEnum Options = OrgDbCreateRequestEnum.ORGDB_CREATEREQUEST_NORMAL)
         {
-            if (Options == OrgDbCreateRequestEnum.ORGDB_CREATEREQUEST_NORMAL && CheckExpression(Expression, out int error) != -1)
+            if (Options == OrgDbCreateRequestEnum.ORGDB_CREATEREQUEST_NORMAL && CheckExpression(Expression, out _) != -1)
             {
                 throw new COMException("Der Ausdruck '" + Expression + "' ist ungültig.");
             }

@@ -46,6 +46,7 @@ namespace SeldeRen.DragDrop.EMailHelper.Tests
 
                 dropViewModel.Drop(null);
                 Assert.True(dropViewModel.IsFollowVisible);
+                Assert.True(dropViewModel.InsertActivityCommand.IsInput);
 
                 db.Application.ActiveTable = db.Addresses;
                 dropViewModel.Drop(null);
