@@ -139,17 +139,18 @@ namespace SeldeRen.DragDrop.EMailHelper.ViewModels
         {
             DroppedObject = droppedObject;
             DatabaseAccessor databaseAccessor = new DatabaseAccessor();
+            bool isActivityTable = databaseAccessor.IsActivTableActivityTable();
 
             if (databaseAccessor.IsMasterTableEOF())
             {
                 MessageText = "In der Tabelle '" + databaseAccessor.ActiveMasterDisplayName + "' ist kein Datensatz ausgewählt."
                     + System.Environment.NewLine + "Es wird kein Datensatz in der gewählten Tabelle angelegt.";
             }
-            else if (databaseAccessor.IsActivTableActivityTable() && !databaseAccessor.IsActiveTableEOF())
+            else if (isActivityTable && !databaseAccessor.IsActiveTableEOF())
             {
                 IsFollowVisible = true;
             }
-            else if (databaseAccessor.IsActivTableActivityTable() || databaseAccessor.IsActiveTableDocumentTable())
+            else if (isActivityTable || databaseAccessor.IsActiveTableDocumentTable())
             {
                 InsertActivityCommand.IsFollowUp = false;
                 InsertActivityCommand.Execute(null);
