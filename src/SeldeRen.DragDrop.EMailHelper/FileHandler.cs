@@ -141,7 +141,7 @@ namespace SeldeRen.DragDrop.EMailHelper
         /// </summary>
         /// <param name="fileName">Full file path.</param>
         /// <returns>A new file path or the original one if it doesn't alreay exist.</returns>
-        private static string CheckFileName(string fileName)
+        internal static string CheckFileName(string fileName)
         {
             if (!File.Exists(fileName))
             {

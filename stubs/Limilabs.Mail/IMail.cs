@@ -11,9 +11,14 @@ namespace Limilabs.Mail
     public interface IMail
     {
         /// <summary>
-        /// The sender of the message.
+        /// The sender of the message (Sender header), null if it has none.
         /// </summary>
         MailBox Sender { get; }
+
+        /// <summary>
+        /// The authors of the message (From header).
+        /// </summary>
+        IList<MailBox> From { get; }
 
         /// <summary>
         /// The subject of the message.

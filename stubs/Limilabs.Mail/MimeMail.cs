@@ -23,9 +23,13 @@ namespace Limilabs.Mail
         {
             get
             {
-                MailboxAddress sender = _message.Sender ?? _message.From.Mailboxes.FirstOrDefault();
-                return sender == null ? null : new MailBox(sender.Name, sender.Address);
+                return _message.Sender == null ? null : new MailBox(_message.Sender.Name, _message.Sender.Address);
             }
+        }
+
+        public IList<MailBox> From
+        {
+            get { return _message.From.Mailboxes.Select(m => new MailBox(m.Name, m.Address)).ToList(); }
         }
 
         public string Subject

@@ -42,6 +42,11 @@ namespace SeldeRen.DragDrop.EMailHelper.Tests
                 Assert.Equal(false, record["Erledigt"]);
                 Assert.Equal(File.ReadAllBytes(offer), ((OrgDocument)record["Dokument"]).Content);
                 Assert.Equal("Rechnung", db.Activities.Records[1]["Betreff"]);
+
+                // A file that fails stays reported though a later file of the same drop succeeds.
+                string empty = db.WriteFile("Leer.eml", "");
+                new DocumentImporter().GetActivitiesFromFiles(new[] { empty, offer }, out Exception exception, false);
+                Assert.NotNull(exception);
             }
         }
 

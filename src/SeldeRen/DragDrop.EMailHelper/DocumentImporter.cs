@@ -95,19 +95,22 @@ namespace SeldeRen.DragDrop.EMailHelper
                 {
                     if (File.Exists(fileName))
                     {
-                        activity = GetActivityFromFile(fileName, out exception, isLinkedWithoutCopying);
+                        Exception fileException;
+                        activity = GetActivityFromFile(fileName, out fileException, isLinkedWithoutCopying);
+                        exception = fileException ?? exception;
 
                         //handle deleted outlook attachments (mails)
                         if (Path.GetExtension(fileName).ToLower() == ".eml")
                         {
                             IMail email = new MailBuilder().CreateFromEmlFile(fileName);
 
-                            activity.Sender = email.Sender.Name;
+                            MailBox sender = email.Sender ?? email.From.FirstOrDefault();
+                            activity.Sender = sender?.Name;
                             activity.Title = email.Subject;
                             activity.Description = email.GetBodyAsText();
                             activity.Type = "E-Mail";
                             activity.Date = email.Date ?? DateTime.Now;
-                            activity.SenderEMail = email.Sender.Address;
+                            activity.SenderEMail = sender?.Address;
                             if (email.To.Count > 0)
                             {
                                 if (email.To[0].GetMailboxes().Count > 0)
@@ -246,7 +249,9 @@ namespace SeldeRen.DragDrop.EMailHelper
 
                                 if (!string.IsNullOrEmpty(attachmentFile))
                                 {
-                                    Activity act = GetActivityFromFile(attachmentFile, out exception, isLinkedWithoutCopying);
+                                    Exception attachmentException;
+                                    Activity act = GetActivityFromFile(attachmentFile, out attachmentException, isLinkedWithoutCopying);
+                                    exception = attachmentException ?? exception;
 
                                     if (act != null)
                                     {
@@ -394,7 +399,7 @@ namespace SeldeRen.DragDrop.EMailHelper
 
             string fileName = mItem.Subject + ".msg";
             fileName = FileHandler.RemoveInvalidFileNameChars(fileName);
-            fileName = Path.Combine(path, fileName);
+            fileName = FileHandler.CheckFileName(Path.Combine(path, fileName));
 
             mItem.SaveAs(fileName);
 

@@ -155,7 +155,7 @@ namespace SeldeRen.DragDrop.EMailHelper.Commands
 
                                             try
                                             {
-                                                BinaryWriter Writer = new BinaryWriter(File.OpenWrite(fileNames[fc]));
+                                                BinaryWriter Writer = new BinaryWriter(File.Create(fileNames[fc]));
                                                 Writer.Write(fileContent);
                                                 Writer.Flush();
                                                 Writer.Close();
