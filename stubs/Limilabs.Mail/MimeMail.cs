@@ -23,13 +23,13 @@ namespace Limilabs.Mail
         {
             get
             {
-                return _message.Sender == null ? null : new MailBox(_message.Sender.Name, _message.Sender.Address);
+                return _message.Sender == null ? null : ToMailBox(_message.Sender);
             }
         }
 
         public IList<MailBox> From
         {
-            get { return _message.From.Mailboxes.Select(m => new MailBox(m.Name, m.Address)).ToList(); }
+            get { return _message.From.Mailboxes.Select(ToMailBox).ToList(); }
         }
 
         public string Subject
@@ -56,7 +56,12 @@ namespace Limilabs.Mail
         {
             GroupAddress group = address as GroupAddress;
             IEnumerable<MailboxAddress> mailboxes = group != null ? group.Members.Mailboxes : new[] { (MailboxAddress)address };
-            return new MailAddress(address.Name, mailboxes.Select(m => new MailBox(m.Name, m.Address)).ToList());
+            return new MailAddress(address.Name, mailboxes.Select(ToMailBox).ToList());
+        }
+
+        private static MailBox ToMailBox(MailboxAddress mailbox)
+        {
+            return new MailBox(mailbox.Name, mailbox.Address);
         }
     }
 }
