@@ -212,16 +212,15 @@ namespace SeldeRen.DragDrop.EMailHelper
                         ParserRequest pr = tbl.LastSaveErrorField.SaveCheckErrorMessagePrq;
                         if (pr != null)
                         {
-                            string erorMessage = pr.Evaluate(OrgDbFieldEvalModesEnum.ORGDB_FIELDEVALMODE_READ) + Environment.NewLine;
-                            bodyText = erorMessage + "Ungültiger Wert im Feld '" + errorField + "'!";
+                            string errorMessage = pr.Evaluate(OrgDbFieldEvalModesEnum.ORGDB_FIELDEVALMODE_READ) + Environment.NewLine;
+                            bodyText = errorMessage + "Ungültiger Wert im Feld '" + errorField + "'!";
                         }
                         else
                         {
                             bodyText = "Ungültiger Wert im Feld '" + errorField + "'!";
                         }
                         
-                        Exception lex = new Exception(bodyText, tex);
-                        ex = lex;
+                        ex = new Exception(bodyText, tex);
                         return;
                     }
                 }
@@ -235,7 +234,7 @@ namespace SeldeRen.DragDrop.EMailHelper
             }
         }
 
-        #region Events
+        #region Methods
 
         private bool SetFieldValue(Table table, string propertyName, object value)
         {
@@ -260,7 +259,7 @@ namespace SeldeRen.DragDrop.EMailHelper
         /// Checks if activeTable is an actitvitiesTable
         /// </summary>
         /// <returns></returns>
-        public bool IsActivTableActivityTable()
+        public bool IsActiveTableActivityTable()
         {
             try
             {
@@ -367,12 +366,11 @@ namespace SeldeRen.DragDrop.EMailHelper
         
         public static bool IsDocumentSaveAsLinked()
         {
-            Table salesOrder = Server.OrgApplication.ActiveTable;
+            Table activeTable = Server.OrgApplication.ActiveTable;
 
-                if (salesOrder.Properties.IsItem(CSaveDocInDbPropName))
+                if (activeTable.Properties.IsItem(CSaveDocInDbPropName))
                 {
-                    dynamic propValue = salesOrder.Properties[CSaveDocInDbPropName].Value;
-                    propValue = propValue as string;
+                    string propValue = activeTable.Properties[CSaveDocInDbPropName].Value as string;
                     if (propValue != null && propValue == "FALSE")
                     {
                         return true;
@@ -395,27 +393,27 @@ namespace SeldeRen.DragDrop.EMailHelper
                 return string.Empty;
             }
 
-            string errorString;
+            string evaluation;
             if (table.Properties.IsItem("ItemExpression"))
             {
                 try
                 {
                     dynamic query = table.Properties["ItemExpression"].Value;
                     ParserRequest request = Server.ODB.Parser.CreateRequest(query);
-                    errorString = request.Evaluate(OrgDbFieldEvalModesEnum.ORGDB_FIELDEVALMODE_READ) as string;
+                    evaluation = request.Evaluate(OrgDbFieldEvalModesEnum.ORGDB_FIELDEVALMODE_READ) as string;
                 }
                 catch (Exception)
                 {
 
-                    errorString = string.Empty;
+                    evaluation = string.Empty;
                 }
                 
             }
             else
             {
-                return $"ItemExpression Not Found";
+                return "ItemExpression Not Found";
             }
-            return errorString;
+            return evaluation;
         }
 
         public bool IsMasterTableEOF()
@@ -438,6 +436,6 @@ namespace SeldeRen.DragDrop.EMailHelper
             }
         }
 
-        #endregion Events
+        #endregion Methods
     }
 }

@@ -139,7 +139,7 @@ namespace SeldeRen.DragDrop.EMailHelper.ViewModels
         {
             DroppedObject = droppedObject;
             DatabaseAccessor databaseAccessor = new DatabaseAccessor();
-            bool isActivityTable = databaseAccessor.IsActivTableActivityTable();
+            bool isActivityTable = databaseAccessor.IsActiveTableActivityTable();
 
             if (databaseAccessor.IsMasterTableEOF())
             {

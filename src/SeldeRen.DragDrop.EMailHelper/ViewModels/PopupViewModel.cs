@@ -183,7 +183,7 @@ namespace SeldeRen.DragDrop.EMailHelper.ViewModels
             TableTitle = Server.OrgApplication.ActiveTable.Title;
             ActiveRecord = _dbAccessor.GetItemExpressionEvaluation(Server.OrgApplication.ActiveTable);
 
-            if (!_dbAccessor.IsActivTableActivityTable() 
+            if (!_dbAccessor.IsActiveTableActivityTable() 
                 && !_dbAccessor.IsActiveTableDocumentTable())
             {
                 IsAppropriateTable = false;
