@@ -13,7 +13,7 @@ namespace SeldeRen.DragDrop.EMailHelper
 {
     public class DocumentImporter
     {
-        private const string _cNoSubjectText = "Kein Betreff";
+        private const string NoSubjectText = "Kein Betreff";
         ///<summary>
         ///returns null if fails
         ///</summary>
@@ -33,10 +33,8 @@ namespace SeldeRen.DragDrop.EMailHelper
                     foreach (var mItem in selection)
                     {
                         Activity activity = new Activity();
-
-                        activity = new Activity();
                         activity.Sender = mItem.SenderName;
-                        activity.Title = !string.IsNullOrEmpty(mItem.Subject) ? mItem.Subject : _cNoSubjectText;
+                        activity.Title = !string.IsNullOrEmpty(mItem.Subject) ? mItem.Subject : NoSubjectText;
                         activity.Description = mItem.Body;
                         activity.Type = "E-Mail";
                         activity.Date = mItem.SentOn;
@@ -179,9 +177,7 @@ namespace SeldeRen.DragDrop.EMailHelper
                     }
                     else
                     {
-                        string relPath = string.Empty;
-                        relPath = activity.FileName;
-                        activity.OrgDocument = Server.ODB.Documents.CreateLink(relPath);
+                        activity.OrgDocument = Server.ODB.Documents.CreateLink(activity.FileName);
                     }
                 }
             }

@@ -81,7 +81,6 @@ namespace SeldeRen.DragDrop.EMailHelper.Commands
                     }
                     else
                     {
-                        string[] fileGroupDescriptors = _dropViewModel.DroppedObject.Data.GetFormats();
                         if (_dropViewModel.DroppedObject.Data.GetDataPresent("ZoneIdentifier"))
                         {
                             List<String> fileNames = new List<String>();
@@ -135,8 +134,6 @@ namespace SeldeRen.DragDrop.EMailHelper.Commands
                                     }
                                     else
                                     {
-                                        int i = 0;
-
                                         string path = Path.GetFullPath(Path.GetTempPath());
                                         if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
                                         {
@@ -151,20 +148,19 @@ namespace SeldeRen.DragDrop.EMailHelper.Commands
                                                 throw new InvalidOperationException("Der Dateiname '" + fileNames[fc] + "' ist ungültig.");
                                             }
                                             fileNames[fc] = targetPath;
-                                            byte[] fileContent = ((MemoryStream)mailDataObject.GetData("FileContents", i)).ToArray();
+                                            byte[] fileContent = ((MemoryStream)mailDataObject.GetData("FileContents", fc)).ToArray();
 
                                             try
                                             {
-                                                BinaryWriter Writer = new BinaryWriter(File.Create(fileNames[fc]));
-                                                Writer.Write(fileContent);
-                                                Writer.Flush();
-                                                Writer.Close();
+                                                BinaryWriter writer = new BinaryWriter(File.Create(fileNames[fc]));
+                                                writer.Write(fileContent);
+                                                writer.Flush();
+                                                writer.Close();
                                             }
                                             catch (Exception)
                                             {
                                                 throw;
                                             }
-                                            i++;
                                         }
                                     }
                                 }
