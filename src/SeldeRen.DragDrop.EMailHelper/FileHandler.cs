@@ -8,7 +8,7 @@ namespace SeldeRen.DragDrop.EMailHelper
     {
         private const string DefaultDocumentPathPrqPropertyName = "OrgDataLinkedDocDefaultPathPrq";
         private const string DefaultDocumentPathPropertyName = "OrgDataLinkedDocDefaultPath";
-        private const string DefaultDocumentNamePrqProperyName = "OrgDataLinkedDocDefaultFilePrq";
+        private const string DefaultDocumentNamePrqPropertyName = "OrgDataLinkedDocDefaultFilePrq";
         /// <summary>
         /// Copy physically <paramref name="fileName"/> to document file folder
         /// </summary>
@@ -98,9 +98,9 @@ namespace SeldeRen.DragDrop.EMailHelper
                 fileName = fi.Name;
 
                 // Read property OrgDataLinkedDocDefaultFilePrq of the data table
-                if (Server.OrgApplication.ActiveTable.Properties.IsItem(DefaultDocumentNamePrqProperyName))
+                if (Server.OrgApplication.ActiveTable.Properties.IsItem(DefaultDocumentNamePrqPropertyName))
                 {
-                    string sFileName = Server.OrgApplication.ActiveTable.Properties[DefaultDocumentNamePrqProperyName].Value;
+                    string sFileName = Server.OrgApplication.ActiveTable.Properties[DefaultDocumentNamePrqPropertyName].Value;
                     int iError;
 
                     // Is it an expression ?

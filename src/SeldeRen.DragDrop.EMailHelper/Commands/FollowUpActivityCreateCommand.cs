@@ -16,7 +16,7 @@ namespace SeldeRen.DragDrop.EMailHelper.Commands
         public FollowUpActivityCreateCommand(ViewModels.DropViewModel dropViewModel)
             : base()
         {
-            this.ExecuteProp = x => CreateActvity();
+            this.ExecuteProp = x => CreateActivity();
             this.CanExecuteProp = x => CanCreateActivity();
 
 
@@ -27,7 +27,7 @@ namespace SeldeRen.DragDrop.EMailHelper.Commands
         /// <summary>
         /// Creates the activity with follow-up.
         /// </summary>
-        private void CreateActvity()
+        private void CreateActivity()
         {
             _dropViewModel.InsertActivityCommand.IsFollowUp = true;
 
