@@ -3,7 +3,7 @@ using System;
 namespace SeldeRen.DragDrop.EMailHelper.ViewModels
 {
     /// <summary>
-    /// View-Model-Class for the <see cref="SeldeRen.DragDrop.View.PopUp"/>.
+    /// View-Model-Class for the info popup of the <see cref="DropWindow"/>.
     /// </summary>
     public class PopupViewModel : ViewModelBase
     {
